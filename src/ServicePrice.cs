@@ -1,5 +1,3 @@
-using Melteria.Ris.ShoppingCarts;
-
 namespace Melteria.Ris;
 
 public class ServicePrice
