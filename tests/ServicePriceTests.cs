@@ -38,6 +38,7 @@ public class ServicePriceTests
     [Fact]
     public void ZeroPatientAmount_StaysZeroAfterDiscount()
     {
+        // Any discount within the bounds is worth zero on a zero amount; only a negative one shows the rule.
         var price = ServicePrice.Create(Money.Zero, Egp(50)).AddValueDiscount(Egp(-5), "");
 
         Assert.Equal(Money.Zero, price.DiscountedPatientAmount);
