@@ -54,15 +54,10 @@ public record OrderServiceLineItem
     public Money InsuranceAmount { get { return UnitServicePrice.InsuranceAmount * Quantity; } private set { } }//Same
     public Money DiscountedPatientAmount { get { return UnitServicePrice.DiscountedPatientAmount * Quantity; } private set { } }//PatientAmount - Discount
 
-    #region c2
-
     public OrderServiceLineItem(Guid orderId, Guid serviceId, int quantity, ServicePrice servicePrice) 
     {
         OrderId = orderId; ServiceId = serviceId; Quantity = quantity; UnitServicePrice = servicePrice;
     }
 
     protected OrderServiceLineItem() { }
-    
-
-    #endregion
 }
