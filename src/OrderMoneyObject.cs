@@ -95,11 +95,13 @@ namespace Melteria.Ris
             // any real discount replaces the current one.
             if (discount is EmptyDiscount)
                 throw new ArgumentException("Order has applied extra discount");
-            return (ExtraDiscount = discount, this).Item2;
+            ExtraDiscount = discount;
+            return this;
         }
         public virtual OrderMoneyObject RemoveExtraDiscount()
         {
-            return (ExtraDiscount = EmptyDiscount.Zero, this).Item2;
+            ExtraDiscount = EmptyDiscount.Zero;
+            return this;
         }
         /// <summary>
         /// First throws InvalidOperationException when no line has this service id.
