@@ -49,7 +49,7 @@ public record OrderServiceLineItem
         }
     }
     public Money TotalSalesAmount { internal init { } get { return (UnitServicePrice * Quantity).TotalAmount; } } //Calculated value; Sum of PatientAmount and InsuranceAmount
-    public Money NetTotal { get { return (Money)(UnitServicePrice * Quantity); } internal init { } }// TotalSalesAmount - Discount
+    public Money NetTotal { get { return UnitServicePrice * Quantity; } internal init { } }// TotalSalesAmount - Discount
     public Money PatientAmount { get { return UnitServicePrice.PatientAmount * Quantity; } private set { } }//Unit PatientAmount * Quantity
     public Money InsuranceAmount { get { return UnitServicePrice.InsuranceAmount * Quantity; } private set { } }//Same
     public Money DiscountedPatientAmount { get { return UnitServicePrice.DiscountedPatientAmount * Quantity; } private set { } }//PatientAmount - Discount
