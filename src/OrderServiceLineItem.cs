@@ -24,14 +24,14 @@ public record OrderServiceLineItem
         // 10 each.
         var unitDiscount = discount.Value / this.Quantity;
         // Only ValueDiscount and PercentageDiscount are accepted; any other subtype throws.
-        var discountedItem = discount switch {
+        var discountedPrice = discount switch {
             ValueDiscount v => this.UnitServicePrice.AddValueDiscount(unitDiscount, v.DiscountComment), 
             PercentageDiscount p => this.UnitServicePrice.AddPercentageDiscount(p.Percentage, p.DiscountComment),
             _ => throw new InvalidOperationException("Invalid discount")}; // We now distribute the discount!!!!
 
 
         // Returns a new item; this one keeps its old price.
-        return new OrderServiceLineItem(OrderId, ServiceId, Quantity, discountedItem);
+        return new OrderServiceLineItem(OrderId, ServiceId, Quantity, discountedPrice);
     }
 
     public Discount Discount
