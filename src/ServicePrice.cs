@@ -47,7 +47,7 @@ public class ServicePrice
         Discount = type switch
         {
             _ when type == typeof(ValueDiscount) => ValueDiscount.Create(discountValue, Currency.Egp, discountComment),
-            var se when se == typeof(PercentageDiscount) => PercentageDiscount.Create(discountValue, discountReferenceAmount!, discountComment),
+            _ when type == typeof(PercentageDiscount) => PercentageDiscount.Create(discountValue, discountReferenceAmount!, discountComment),
             _ => EmptyDiscount.Zero
         };
     }
